@@ -7,9 +7,10 @@ public class GetJokes : MonoBehaviour
 {
 
     public Joke joke;
+    public string url = "https://icanhazdadjoke.com/";
     public void GetToTalk(DadTalk dad)
     {
-        StartCoroutine(GetRequest("https://icanhazdadjoke.com/", dad));
+        StartCoroutine(GetRequest(url, dad));
     }
 
     
