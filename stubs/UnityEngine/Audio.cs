@@ -56,7 +56,7 @@ namespace UnityEngine
         public static void GetSpectrumData(float[] samples, int channel, FFTWindow window)
         {
             int n = samples.Length * 2;
-            AudioSource[] sources = Host.objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<AudioSource>().ToArray();
+            AudioSource[] sources = Host.Active<AudioSource>().ToArray();
             float[] sound = new float[n];
             for (int j = 0; j < n; j++)
             {

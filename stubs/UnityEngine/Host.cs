@@ -67,8 +67,11 @@ namespace UnityEngine
             }
         }
 
-        static IEnumerable<MonoBehaviour> Running() =>
-            objects.ToArray().SelectMany(o => o.components.ToArray()).OfType<MonoBehaviour>().Where(b => b.enabled && b.gameObject.activeSelf);
+        // The components of the active objects, read as the caller goes, so a change made on the way is seen.
+        internal static IEnumerable<T> Active<T>() =>
+            objects.ToArray().Where(o => o.activeSelf).SelectMany(o => o.components.ToArray()).OfType<T>();
+
+        static IEnumerable<MonoBehaviour> Running() => Active<MonoBehaviour>().Where(b => b.enabled && b.gameObject.activeSelf);
 
         static void Load()
         {

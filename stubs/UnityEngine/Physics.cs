@@ -51,8 +51,7 @@ namespace UnityEngine
     {
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        static List<Collider> Colliders() =>
-            Host.objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<Collider>().Where(c => c.enabled).ToList();
+        static List<Collider> Colliders() => Host.Active<Collider>().Where(c => c.enabled).ToList();
 
         // The nearest box along the ray within maxDistance; a box that holds the origin is not hit.
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
