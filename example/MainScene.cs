@@ -18,7 +18,6 @@ public class MainScene
     public readonly List<TargetFeedback> markers = new List<TargetFeedback>();
     public Transform[] impacts;
     public Player player;
-    public Movement movement;
     public Rigidbody body;
     public ParticleSystem particlePeo, particleHit;
     public Image lifeBar;
@@ -44,7 +43,7 @@ public class MainScene
         player.transform.localScale = new Vector3(1, 2, 1);
         player.gameObject.AddComponent<Collider>();
         body = player.gameObject.AddComponent<Rigidbody>();
-        movement = player.gameObject.AddComponent<Movement>();
+        Movement movement = player.gameObject.AddComponent<Movement>();
         Host.Set(movement, "rb", body, "YForce", 5f, "zForce", 3f, "xForce", 2f);
         lifeCanvas = new GameObject("LifeCanvas");
         lifeCanvas.SetActive(false);
@@ -158,6 +157,14 @@ public class MainScene
 
     static AudioClip Blank(string name) => AudioClip.Create(name, 8000, 1, 8000, false);
 
+    // The letters that took flight since the last call.
+    public List<Projectile> Launched()
+    {
+        List<Projectile> launched = projectiles.Where((p, i) => p.gameObject.activeSelf && !flying[i]).ToList();
+        flying = projectiles.Select(p => p.gameObject.activeSelf).ToArray();
+        return launched;
+    }
+
     // Prints what a player would see change in this frame.
     public void Report()
     {
@@ -166,13 +173,9 @@ public class MainScene
             telling = dad.audioSource.clip;
             Console.WriteLine($"The dad tells: {telling.name}");
         }
-        for (int i = 0; i < projectiles.Length; i++)
+        foreach (Projectile p in Launched())
         {
-            if (projectiles[i].gameObject.activeSelf && !flying[i])
-            {
-                Console.WriteLine($"  letter {projectiles[i].GetComponent<MeshFilter>().mesh.name} flies toward {projectiles[i].endPoint}");
-            }
-            flying[i] = projectiles[i].gameObject.activeSelf;
+            Console.WriteLine($"  letter {p.GetComponent<MeshFilter>().mesh.name} flies toward {p.endPoint}");
         }
         if (lifeBar.fillAmount != lifeBarFill)
         {

@@ -5,11 +5,6 @@ using Xunit;
 
 public class MainSceneTests
 {
-    // Letters that took flight in this frame, by their meshes' names.
-    static IEnumerable<string> Launched(MainScene scene, bool[] flying) =>
-        scene.projectiles.Select((p, i) => (p, was: flying[i], now: flying[i] = p.gameObject.activeSelf))
-            .Where(f => f.now && !f.was).Select(f => f.p.GetComponent<MeshFilter>().mesh.name).ToList();
-
     static void Hit(MainScene scene)
     {
         Projectile letter = scene.projectiles[0];
@@ -24,13 +19,12 @@ public class MainSceneTests
     public void DadTellsEachJokeOnceAndThrowsAllButItsLastWord()
     {
         MainScene scene = Play.Game("ab cd ef", "gh ij");
-        bool[] flying = new bool[scene.projectiles.Length];
         List<(float time, string letter)> thrown = new List<(float, string)>();
         float start = Time.time;
         for (int frame = 0; frame < 60 * 12; frame++)
         {
             Host.Step();
-            thrown.AddRange(Launched(scene, flying).Select(l => (Time.time - start, l)));
+            thrown.AddRange(scene.Launched().Select(p => (Time.time - start, p.GetComponent<MeshFilter>().mesh.name)));
         }
 
         Assert.Empty(scene.dad.JokeList);
