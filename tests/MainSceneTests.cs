@@ -15,6 +15,17 @@ public class MainSceneTests
         Host.Step();
     }
 
+    // Five hits of 20, each after the immunity window: the panel stays hidden until the last.
+    static void HitUntilDefeat(MainScene scene)
+    {
+        for (int i = 0; i < 5; i++)
+        {
+            Assert.False(scene.panelCanvas.activeSelf);
+            Play.Run(1);
+            Hit(scene);
+        }
+    }
+
     [Fact]
     public void DadTellsEachJokeOnceAndThrowsAllButItsLastWord()
     {
@@ -143,12 +154,7 @@ public class MainSceneTests
     public void DefeatShowsThePanelAtOnceThenJAReplaysAndHAQuits()
     {
         MainScene scene = Play.Game();
-        for (int i = 0; i < 5; i++)
-        {
-            Assert.False(scene.panelCanvas.activeSelf);
-            Play.Run(1);
-            Hit(scene);
-        }
+        HitUntilDefeat(scene);
         Assert.True(scene.panelCanvas.activeSelf);
         Assert.Equal("You Laughed", scene.panelText.text);
 
@@ -160,11 +166,7 @@ public class MainSceneTests
         Assert.False(scene.panelCanvas);
         Assert.False(again.panelCanvas.activeSelf);
         Assert.Single(ProjectileManager.GameFinishAction.GetInvocationList());
-        for (int i = 0; i < 5; i++)
-        {
-            Play.Run(1);
-            Hit(again);
-        }
+        HitUntilDefeat(again);
         Assert.Equal("You Laughed", again.panelText.text);
 
         Host.keys.UnionWith(new[] { KeyCode.H, KeyCode.A });
