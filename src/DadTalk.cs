@@ -65,7 +65,7 @@ public class DadTalk : MonoBehaviour
 
             // A word is shot only while the output level is above the threshold. The 0.35 s wait
             // spaces the volleys.
-            if(averageVolume > 0.0005f && wordIndex < _words.Length - 1)
+            if(averageVolume > 0.0005f && wordIndex < _words.Length)
             {
                 animator.SetTrigger("talk");
 

@@ -239,7 +239,11 @@ public class ProjectileManager : MonoBehaviour
                                                      activeStat.eulerEndRotation, _timeToReach, activeStat.yCurve, 
                                                      activeStat.startScale, activeStat.endScale, _letra);
 
-        activeProjectilsList.Add(projectil_arr[projectileIndex]);
+        // A wrapped index may reuse a projectile still in flight: it is reset, but listed once.
+        if (!activeProjectilsList.Contains(projectil_arr[projectileIndex]))
+        {
+            activeProjectilsList.Add(projectil_arr[projectileIndex]);
+        }
         projectileIndex++;
 
         //Contador reinica

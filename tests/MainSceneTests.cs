@@ -27,9 +27,9 @@ public class MainSceneTests
     }
 
     [Fact]
-    public void DadTellsEachJokeOnceAndThrowsAllButItsLastWord()
+    public void DadTellsEachJokeOnceAndThrowsEveryWord()
     {
-        MainScene scene = Play.Game("ab cd ef", "gh ij");
+        MainScene scene = Play.Game("ab cd ef", "gh");
         List<(float time, string letter)> thrown = new List<(float, string)>();
         float start = Time.time;
         for (int frame = 0; frame < 60 * 12; frame++)
@@ -39,8 +39,8 @@ public class MainSceneTests
         }
 
         Assert.Empty(scene.dad.JokeList);
-        Assert.Equal(3, scene.dadAnimator.triggers.Count(t => t == "talk"));
-        Assert.Equal("ABCDGH", string.Concat(thrown.Select(t => t.letter).OrderBy(l => l)));
+        Assert.Equal(4, scene.dadAnimator.triggers.Count(t => t == "talk"));
+        Assert.Equal("ABCDEFGH", string.Concat(thrown.Select(t => t.letter).OrderBy(l => l)));
         Assert.True(thrown[0].time >= 2);
         float[] words = thrown.Select(t => t.time).Distinct().ToArray();
         Assert.All(words.Zip(words.Skip(1)), w => Assert.True(w.Second - w.First >= 0.35f));
