@@ -29,7 +29,7 @@ public class Movement : MonoBehaviour
     /// _axisX is -1, 0 or 1 from Player. Spin is about world up, and any other angular velocity is
     /// replaced each call.
     /// </summary>
-    public void Root(float _axisX)
+    public void Rotate(float _axisX)
     {
 
         rb.angularVelocity = (Vector3.up * _axisX) * xForce;

@@ -90,7 +90,7 @@ public class Player : MonoBehaviour
 
     void Rotate()
     {
-        movement.Root(horizontalAxis);
+        movement.Rotate(horizontalAxis);
     }
 
     void Jump()
