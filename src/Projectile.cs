@@ -91,7 +91,7 @@ public class Projectile : MonoBehaviour
             t = elapsedTime / timeToReachTarget;
 
             MoveProjectile();
-            Enormisito();
+            Scale();
             Rotate();
             targetFeedback.ScaleInTime(startScale,endScale,t);
 
@@ -124,7 +124,7 @@ public class Projectile : MonoBehaviour
         trans.rotation = Quaternion.Lerp(startRotation, endRotation, t);
     }
 
-    void Enormisito()
+    void Scale()
     {
         trans.localScale = Vector3.Lerp(startScale, endScale, t);
     }
